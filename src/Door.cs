@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Door : MonoBehaviour
+{
+    public string GoTo = string.Empty;
+
+    /// <summary>
+    /// Loads the scene named by GoTo when arrival through a portal completes.
+    /// </summary>
+    public virtual void OnArrive()
+    {
+        if (GoTo != null)
+        {
+            SceneMan.Instance.GoToScene(GoTo);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SPCometa : MonoBehaviour {
+
+	/// <summary>
+	/// Holds no logic.
+	/// </summary>
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic of its own.
+/// </summary>
+public class Spikes : Actor
+{
+
+}
