@@ -122,7 +122,7 @@ public class LoadLevel : MonoBehaviour
                     // Actor x and y are world coordinates taken from the file, not grid cells.
                     level.layerActor.PutTileMissile(new Vector3(cx, cy), ct, dir, f, spw, isEditor);
                 }
-                else if (ct == (int)TypeActor.Movible)
+                else if (ct == (int)TypeActors.MOVIBLE)
                 {
                     int md = int.Parse(actorsNodes[i].Attributes["md"].Value);
                     int np = int.Parse(actorsNodes[i].Attributes["np"].Value);

@@ -1,5 +1,4 @@
 using UnityEngine;
-public delegate void OnCompleteShakeObject();
 
 public class ShakeObject : MonoBehaviour
 {
