@@ -209,7 +209,7 @@ public partial class GameHost
         camera.AddComponent<CameraShakeV2>();
         UnityEngine.Object.DontDestroyOnLoad(camera);
 
-        buttonPrefab = Prefab("tile_button");
+        buttonPrefab = Prefab("button");
         buttonPrefab.AddComponent<Image>();
         buttonPrefab.AddComponent<Button>();
     }

@@ -284,7 +284,115 @@ public partial class GameHost
         cauldron.AddComponent<Cauldron>().endScene = end;
     }
 
+    static GameObject Popup(string name, Transform canvas)
+    {
+        var g = Go(name, canvas);
+        g.SetActive(false);
+        return g;
+    }
+
+    static InputField Field(string name, Transform parent, UnityEngine.Events.UnityAction<string> onChange)
+    {
+        var f = Field(name, parent);
+        f.onValueChanged.AddListener(onChange);
+        return f;
+    }
+
     void BuildEditor()
     {
+        var canvas = Go("EditorCanvas").transform;
+        var editorGo = Go("MiniEditor");
+        var editor = editorGo.AddComponent<MiniEditor>();
+        var grid = editorGo.AddComponent<Grid>();
+        var draw = editorGo.AddComponent<DrawTile>();
+        editor.actorCollection = Game.Instance.actorCollection;
+        editor.groupTileset = Game.Instance.groupTileset;
+        editor.prefabButtonSolidTile = buttonPrefab;
+        grid.my_camera = GameObject.Find("Main Camera").GetComponent<Camera>();
+        grid.gridMarker = Go("gridMarker");
+        draw.groundLayerMask = 1 << Ground;
+        draw.actorsLayerMask = draw.actorsOnlyLayerMask = (1 << Actors) | (1 << MovibleLayer);
+        draw.coordinatesMask = 1 << Coords;
+
+        var settingsGo = Popup("settings", canvas);
+        var settings = editor.settingsEditorPopup = settingsGo.AddComponent<SettingsEditorPopup>();
+        settings.lvl_name_input = Field("name", settingsGo.transform, _ => settings.Upper1());
+        settings.lvl_galaxy_input = Field("galaxy", settingsGo.transform, _ => settings.Upper2());
+        for (int i = 0; i < Game.Instance.groupTileset.tilesets.Count; i++)
+        {
+            int id = i;
+            Btn("tileset" + i, settingsGo.transform, () => settings.SetTileSet(id));
+        }
+        Btn("GO", settingsGo.transform, settings.OnClickGO);
+        Btn("Load", settingsGo.transform, settings.OnClickLoad);
+        Btn("Exit", settingsGo.transform, settings.OnClickExit);
+
+        var coordGo = Popup("coordinate", canvas);
+        var coord = editor.coordPopup = coordGo.AddComponent<CoordPopup>();
+        coord.coord_input = Field("code", coordGo.transform, _ => coord.Upper());
+        Btn("GO", coordGo.transform, coord.OnClickGO);
+        Btn("Exit", coordGo.transform, coord.OnClickExit);
+
+        var directionGo = Popup("direction", canvas);
+        var direction = editor.directionPopup = directionGo.AddComponent<DirectionPopup>();
+        var directions = new[] { "Left", "Right", "Up", "Down" };
+        for (int i = 0; i < directions.Length; i++)
+        {
+            int id = i;
+            Btn(directions[i], directionGo.transform, () => direction.OnDirectionBtn(id));
+        }
+
+        var missileGo = Popup("missile", canvas);
+        var missile = editor.missileEditorPopup = missileGo.AddComponent<GenericMissilePopup>();
+        missile.freq_input = Field("frequency", missileGo.transform);
+        missile.shotSpawn_toogle = Go("spawn", missileGo.transform).AddComponent<Toggle>();
+        Btn("Apply", missileGo.transform, missile.OnClickApply);
+        Btn("Exit", missileGo.transform, missile.OnClickExit);
+
+        var movibleGo = Popup("movible", canvas);
+        var movible = editor.moviblePopup = movibleGo.AddComponent<MoviblePopup>();
+        movible.distanceTxt = Field("distance", movibleGo.transform);
+        Btn("Vertical", movibleGo.transform, () => movible.OnClickDirectionMovement(0));
+        Btn("Horizontal", movibleGo.transform, () => movible.OnClickDirectionMovement(1));
+        Btn("Apply", movibleGo.transform, movible.OnClickApply);
+        Btn("Exit", movibleGo.transform, movible.OnClickExit);
+
+        var layoutGo = Go("layoutMove", canvas);
+        var layout = editor.layoutMove = layoutGo.AddComponent<LayoutMove>();
+        Btn("Left", layoutGo.transform, layout.OnClickLeft);
+        Btn("Right", layoutGo.transform, layout.OnClickRight);
+        Btn("Up", layoutGo.transform, layout.OnClickUp);
+        Btn("Down", layoutGo.transform, layout.OnClickDown);
+
+        GameObject Group(string name)
+        {
+            var g = Go(name, canvas);
+            g.SetActive(false);
+            return g;
+        }
+        var main = editor.mainButtons = Group("mainButtons");
+        Btn("Tiles", main.transform, editor.ShowSolidTilesButtons);
+        Btn("Actors", main.transform, editor.ShowActorsButtons);
+        Btn("Coords", main.transform, editor.ShowCoordsButtons);
+        Btn("Edit", main.transform, editor.OnClickEdit);
+        Btn("Move", main.transform, editor.OnClickMove);
+        Btn("Rotate", main.transform, editor.OnClickRotate);
+        Btn("Save", main.transform, editor.OnClickSave);
+        Btn("Play", main.transform, editor.OnClickPlay);
+        Btn("Exit", main.transform, editor.ExitMiniEditor);
+        editor.solidTilesButtons = Group("tileButtons");
+        editor.actorButtons = Group("actorButtons");
+        editor.coordsButtons = Group("coordsButtons");
+        Btn("marker", editor.coordsButtons.transform, () => editor.OnClickCoordBtn(0));
+        Btn("exit", editor.coordsButtons.transform, () => editor.OnClickCoordBtn(1));
+
+        Go("ConsoleCoords");
+        var level = Go("Level");
+        var lv = level.AddComponent<Level>();
+        level.AddComponent<LoadLevel>();
+        level.AddComponent<SaveLevel>();
+        var init = Go("Initializer").AddComponent<Initializer>();
+        init.isEditor = true;
+        init.level = lv;
     }
 }

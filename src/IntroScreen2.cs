@@ -77,7 +77,7 @@ public class IntroScreen2 : MonoBehaviour
     
 
     /// <summary>
-    /// This is never called from Update, so Escape does not skip this intro.
+    /// Escape skips the intro at any point.
     /// </summary>
     void CheckSkip() 
     {
@@ -92,6 +92,7 @@ public class IntroScreen2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        CheckSkip();
 
         if (introPlayer)
         {

@@ -75,8 +75,8 @@ public class LoadLevel : MonoBehaviour
             XmlNodeList coordsNodes = xmlDoc.GetElementsByTagName("coords");
 
             int idTileSet = int.Parse(lvlDataNode[0].Attributes["tileset"].Value);
-            // The tileset attribute is stored in idLevel.
-            level.idLevel = idTileSet;
+            // The tileset attribute picks the tileset the tiles are drawn from.
+            level.idTileset = idTileSet;
 
             XmlNodeList solidNodes = xmlDoc.GetElementsByTagName("solid");
             string tiles = solidNodes[0].Attributes["tiles"].Value;

@@ -85,9 +85,9 @@ public class SaveLevel : MonoBehaviour {
 
     public void Save() {
         string path = string.Empty;
-        // Always writes the same file under the project's Assets folder, whatever the level name,
-        // replacing the previous save.
-        path = "Assets/StreamingAssets/Maps/test.xml";
+        // Writes the map under the level's name, where LoadLevel reads it, replacing an earlier
+        // save of that name.
+        path = Application.dataPath + "/StreamingAssets/Maps/" + level.levelName + ".xml";
 
         using (XmlWriter writer = XmlWriter.Create(path)) {
 

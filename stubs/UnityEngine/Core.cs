@@ -67,6 +67,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
+            Engine.FillDefaults(c);
             components.Add(c);
             if (c is Collider2D col) Engine.colliders.Add(col);
             if (activeInHierarchy) Engine.Activate(this);
