@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,6 +17,7 @@ public sealed class Play : IDisposable
     {
         host = new GameHost(prefs);
         host.Start(scene);
+        Engine.Step();
         before?.Invoke();
     }
 
@@ -24,6 +26,7 @@ public sealed class Play : IDisposable
     {
         host = new GameHost(prefs);
         host.Start(scene);
+        Engine.Step();
     }
 
     public string Line(string line) => host.Line(line);
@@ -31,6 +34,42 @@ public sealed class Play : IDisposable
     public void Wait(float seconds) => host.Run(seconds);
 
     public static string Scene => GameHost.Scene;
+
+    /// <summary>Types into the focused field, a character a frame, without Return.</summary>
+    public void Type(string text)
+    {
+        foreach (char c in text) { InputField.Type(c); Engine.Step(); }
+    }
+
+    public void Press(KeyCode key)
+    {
+        Input.PressKey(key);
+        Engine.Step();
+    }
+
+    /// <summary>The visible text of the active object of that name.</summary>
+    public static string Text(string name) => GameHost.Visible(GameObject.Find(name)?.GetComponent<Text>()?.text);
+
+    public static InputField Console => Game.Instance.coordinateSystem.GetComponent<UserInput>().inputCoordinate;
+
+    /// <summary>The clips that pooled sound objects are playing now.</summary>
+    public static string[] Sounds => Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<SFXGo>() != null)
+        .Select(o => o.GetComponent<AudioSource>().clip.name).ToArray();
+
+    public static Vector3 PlayerAt => Game.Instance.player.transform.position;
+
+    /// <summary>Loads "lvl_base" in test mode with a level of the format LoadLevel reads: a floor on
+    /// the two bottom rows unless told otherwise, then the given actor and coords elements.</summary>
+    public void LoadTestLevel(string elements, bool floor = true)
+    {
+        var tiles = string.Concat(Enumerable.Range(0, 224).Select(i => (floor && i >= 192 ? "0" : "-1") + ","));
+        TestEditorData.Instance.testLevel = "<TEST><datalvl tileset=\"0\" /><solid tiles=\"" + tiles + "\" />" + elements + "</TEST>";
+        TestEditorData.Instance.nameTestLevel = "TEST";
+        Game.Instance.isGameTest = true;
+        SceneMan.Instance.GoToScene("lvl_base");
+        Wait(1.05f);
+        Assert.Equal("lvl_base", Scene);
+    }
 
     public static bool Shows(string text) => GameHost.Texts().Any(t => t.Contains(text));
 

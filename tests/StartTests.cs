@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -45,5 +46,46 @@ public class StartTests
         Assert.Equal("01_2_language", Play.Scene);
         play.Wait(0.5f);
         Assert.Equal("02_intro", Play.Scene);
+    }
+}
+
+public class SceneAndSoundRules
+{
+    [Fact]
+    public void ASecondSceneRequestIsIgnoredAndTheChangeReturnsPooledObjects()
+    {
+        using var play = new Play("03_main_menu");
+        play.Wait(0.1f);
+        var label = PoolManager.Instance.GetCoordinateUI();
+        SceneMan.Instance.GoToScene("05_slots");
+        SceneMan.Instance.GoToScene("06_options");
+        play.Wait(1);
+        Assert.Equal("05_slots", Play.Scene);
+        Assert.False(label.activeSelf);
+        Assert.DoesNotContain(label, PoolManager.Instance.objects);
+        Assert.Same(label, PoolManager.Instance.GetCoordinateUI());
+    }
+
+    [Fact]
+    public void AnEffectGoesBackToThePoolWhenItsClipEndsAndAPlayingThemeIsNotRestarted()
+    {
+        using var play = new Play("03_main_menu");
+        play.Wait(0.1f);
+        AudioManager.Instance.PlaySFX(3);
+        var sfx = PoolManager.Instance.objects.Last();
+        Assert.Equal("sfx3", sfx.GetComponent<AudioSource>().clip.name);
+        play.Wait(0.2f);
+        Assert.True(sfx.activeSelf);
+        play.Wait(0.1f);
+        Assert.False(sfx.activeSelf);
+        Assert.DoesNotContain(sfx, PoolManager.Instance.objects);
+
+        var theme = AudioManager.Instance.GetComponent<AudioSource>();
+        Assert.Equal("theme0", theme.clip.name);
+        AudioManager.Instance.PlayTheme(1);
+        Assert.Equal("theme0", theme.clip.name);
+        theme.Stop();
+        AudioManager.Instance.PlayTheme(1);
+        Assert.Equal("theme1", theme.clip.name);
     }
 }
