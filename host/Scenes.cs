@@ -182,6 +182,8 @@ public partial class GameHost
         dm.dialog = box;
         dm.dialogueText = Label("dialogue", box.transform);
         dm.containerDialog = container;
+        container.nextDialog.SetActive(false);
+        box.SetActive(false);
         return dm;
     }
 
