@@ -50,8 +50,9 @@ public class EditorTests
         play.Line("!ui GO");
         Assert.Equal(("CASTLE", 1, false), (Level.levelName, Level.idTileset, Open("settings")));
         var editor = MiniEditor.Instance;
-        Assert.Equal((4, 8), (editor.solidTilesButtons.transform.childCount, editor.actorButtons.transform.childCount));
-        Assert.Equal("tileset1_2", editor.solidTilesButtons.transform.GetChild(2).GetComponent<Image>().sprite.name);
+        GameObject[] Buttons(GameObject group) => Engine.Objects.Where(o => o.transform.parent == group.transform).ToArray();
+        Assert.Equal((4, 8), (Buttons(editor.solidTilesButtons).Length, Buttons(editor.actorButtons).Length));
+        Assert.Equal("tileset1_2", Buttons(editor.solidTilesButtons)[2].GetComponent<Image>().sprite.name);
 
         play.Line("!ui Tiles");
         play.Line("!ui button(Clone) 3");
