@@ -137,11 +137,7 @@ public partial class GameHost
         return b;
     }
 
-    public static InputField Field(string name, Transform parent)
-    {
-        var f = Go(name, parent).AddComponent<InputField>();
-        return f;
-    }
+    public static InputField Field(string name, Transform parent) => Go(name, parent).AddComponent<InputField>();
 
     public static BoxCollider2D Box(GameObject g, float w, float h, float ox = 0, float oy = 0, bool trigger = false)
     {

@@ -178,17 +178,22 @@ namespace UnityEngine
         [NonSerialized] Dictionary<string, bool> parameters = new Dictionary<string, bool>();
         [NonSerialized] float elapsed;
         [NonSerialized] int next;
+        [NonSerialized] List<AnimationEvent> due = new List<AnimationEvent>();
 
         public void SetTrigger(string name) => parameters[name] = true;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v;
 
-        internal override void OnEnableInternal() { elapsed = 0; next = 0; }
+        internal override void OnEnableInternal()
+        {
+            elapsed = 0;
+            next = 0;
+            due = events.OrderBy(e => e.time).ToList();
+        }
 
         internal void Tick()
         {
             elapsed += Time.deltaTime;
-            var due = events.OrderBy(e => e.time).ToList();
             while (next < due.Count && due[next].time <= elapsed && go.activeInHierarchy)
                 Engine.SendMessage(go, due[next++].functionName);
         }
