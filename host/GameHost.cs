@@ -58,14 +58,25 @@ public partial class GameHost
             case "!wait":
                 Run(F(1));
                 break;
+            case "!type":
+                Type(line.Length > 6 ? line.Substring(6) : "");
+                break;
             default:
-                foreach (char c in line) { InputField.Type(c); Engine.Step(); }
+                Type(line);
                 Input.PressKey(KeyCode.Return);
                 Engine.Step();
                 break;
         }
         Run(1);
-        return Screen();
+        var screen = Screen();
+        AudioSource.started.Clear();
+        return screen;
+    }
+
+    /// <summary>Types into the focused field, a character a frame.</summary>
+    public static void Type(string text)
+    {
+        foreach (char c in text) { InputField.Type(c); Engine.Step(); }
     }
 
     static IEnumerable<MonoBehaviour> Ui() => Engine.Objects.Where(g => g.activeInHierarchy)
@@ -102,6 +113,8 @@ public partial class GameHost
         s.Append("ui: ").Append(string.Join(", ", Ui().Select(u => u.gameObject.name))).Append('\n');
         var player = Game.Instance != null ? Game.Instance.player : null;
         if (player != null && player.gameObject.activeInHierarchy) s.Append("player: ").Append(player.transform.position).Append('\n');
+        if (AudioSource.started.Count > 0) s.Append("sounds: ").Append(string.Join(", ", AudioSource.started)).Append('\n');
+        s.Append("window: ").Append(UnityEngine.Screen.width).Append('x').Append(UnityEngine.Screen.height).Append(UnityEngine.Screen.fullScreen ? " full screen" : " windowed").Append('\n');
         return s.ToString();
     }
 

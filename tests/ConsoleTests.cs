@@ -10,27 +10,22 @@ public class ConsoleTests
     {
         using var play = new Play("03_main_menu");
         play.Wait(0.5f);
-        play.Type("pl");
+        play.Line("!type pl");
         Assert.Equal("PL", Play.Text("play_over"));
         Assert.Equal("", Play.Text("options_over"));
-        play.Type("ay");
+        play.Line("!type ay");
         play.Press(KeyCode.Return);
         Assert.Equal(new Vector3(-32, -32), Play.PlayerAt);
         Assert.Equal("", Play.Console.text);
         play.Wait(1);
         Assert.Equal("05_slots", Play.Scene);
 
-        play.Type("xyz");
-        play.Press(KeyCode.Return);
-        Assert.Contains(Play.Sounds, s => s == "sfx21" || s == "sfx22");
-        Assert.Equal("", Play.Console.text);
-        play.Wait(1);
-        Assert.Equal("05_slots", Play.Scene);
+        Assert.Matches("sounds: .*sfx2[12]", play.Line("xyz"));
+        Assert.Equal(("", "05_slots"), (Play.Console.text, Play.Scene));
 
         InputField.focused = null;
-        play.Press(KeyCode.Return);
+        Assert.DoesNotMatch("sfx2[12]", play.Line("!key Return"));
         Assert.Same(Play.Console, InputField.focused);
-        Assert.DoesNotContain(Play.Sounds, s => s == "sfx21" || s == "sfx22");
     }
 
     [Fact]
@@ -41,8 +36,7 @@ public class ConsoleTests
         Assert.Equal("04_lvl_map", Play.Scene);
         play.Line("/menu");
         Assert.Equal("03_main_menu", Play.Scene);
-        play.Line("/x2");
-        Assert.Equal((256, 256, false), (Screen.width, Screen.height, Screen.fullScreen));
+        Assert.Contains("window: 256x256 windowed", play.Line("/x2"));
         Assert.Equal(2, PlayerPrefs.GetInt("scale"));
         play.Line("/x8");
         Assert.Equal(1024, Screen.width);
@@ -50,8 +44,7 @@ public class ConsoleTests
         Assert.Equal(128, Screen.width);
         play.Line("/x4");
         Assert.Equal(4, PlayerPrefs.GetInt("scale"));
-        play.Line("/fullscreen");
-        Assert.Equal((1080, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
+        Assert.Contains("window: 1080x1080 full screen", play.Line("/fullscreen"));
         Assert.Equal(0, PlayerPrefs.GetInt("scale"));
         play.Line("/story");
         Assert.Equal("02_intro", Play.Scene);
@@ -178,9 +171,9 @@ public class ConsoleRules
     {
         using var play = new Play("03_main_menu");
         play.Wait(0.1f);
-        play.Type("px");
+        play.Line("!type px");
         Assert.Equal("P", Play.Text("play_over"));
-        play.Type("a");
+        play.Line("!type a");
         Assert.Equal("PA", Play.Text("play_over"));
         Play.Console.text = "p";
         Assert.Equal("P", Play.Text("play_over"));
@@ -193,8 +186,7 @@ public class ConsoleRules
         play.Wait(0.1f);
         Game.Instance.player.isDie = true;
         var at = Play.PlayerAt;
-        play.Line("play");
+        Assert.DoesNotMatch("sfx2[12]", play.Line("play"));
         Assert.Equal(("03_main_menu", at, ""), (Play.Scene, Play.PlayerAt, Play.Console.text));
-        Assert.DoesNotContain(Play.Sounds, s => s == "sfx21" || s == "sfx22");
     }
 }

@@ -76,7 +76,7 @@ public class LevelTests
             Assert.True(Game.Instance.player.isDie, what);
             Assert.Equal(("bb ERROR bb", false), (Play.Console.text, Play.Console.interactable));
             Assert.Equal((1, 1), (DataManager.Instance.numDies, PlayerPrefs.GetInt("nd")));
-            play.Type("go");
+            GameHost.Type("go");
             Assert.Equal("bb ERROR bb", Play.Console.text);
             play.Wait(0.7f);
             Assert.Equal(1, DataManager.Instance.numDies);

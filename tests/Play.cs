@@ -35,12 +35,6 @@ public sealed class Play : IDisposable
 
     public static string Scene => GameHost.Scene;
 
-    /// <summary>Types into the focused field, a character a frame, without Return.</summary>
-    public void Type(string text)
-    {
-        foreach (char c in text) { InputField.Type(c); Engine.Step(); }
-    }
-
     public void Press(KeyCode key)
     {
         Input.PressKey(key);
@@ -51,10 +45,6 @@ public sealed class Play : IDisposable
     public static string Text(string name) => GameHost.Visible(GameObject.Find(name)?.GetComponent<Text>()?.text);
 
     public static InputField Console => Game.Instance.coordinateSystem.GetComponent<UserInput>().inputCoordinate;
-
-    /// <summary>The clips that pooled sound objects are playing now.</summary>
-    public static string[] Sounds => Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<SFXGo>() != null)
-        .Select(o => o.GetComponent<AudioSource>().clip.name).ToArray();
 
     public static Vector3 PlayerAt => Game.Instance.player.transform.position;
 

@@ -216,8 +216,11 @@ namespace UnityEngine
         [NonSerialized] bool playing;
         [NonSerialized] float startedAt;
 
+        /// <summary>The names of the clips started, in order, for the host to show; it clears them.</summary>
+        public static readonly List<string> started = new List<string>();
+
         public bool isPlaying => playing && clip != null && (loop || Time.time - startedAt < clip.length);
-        public void Play() { playing = true; startedAt = Time.time; }
+        public void Play() { playing = true; startedAt = Time.time; started.Add(clip?.name); }
         public void Stop() => playing = false;
         internal override void OnDisableInternal() => playing = false;
     }
