@@ -28,7 +28,12 @@ public class EditorTests
         play.Line("!key escape");
     }
 
-    static void SetField(string name, string text) => GameObject.Find(name).GetComponent<InputField>().text = text;
+    /// <summary>Focuses the field by a click and types the text, as a player does.</summary>
+    static void Enter(Play play, string field, string text)
+    {
+        play.Line("!ui " + field);
+        play.Line("!type " + text);
+    }
 
     static bool Open(string popup) => GameObject.Find(popup) != null;
 
@@ -80,9 +85,13 @@ public class EditorTests
         play.Line("ab");
         play.Line("!ui GO");
         Cell(play, -2, 2);
+        play.Line("!ui marker");
+        play.Line("cd");
+        play.Line("!ui GO");
+        Cell(play, -1, 2);
         play.Line("!ui exit");
         Cell(play, 3, 2);
-        Assert.Equal(new[] { ("ab", 0, new Vector3(-12, 20)), ("exit", 1, new Vector3(28, 20)) },
+        Assert.Equal(new[] { ("ab", 0, new Vector3(-12, 20)), ("cd", 0, new Vector3(-4, 20)), ("exit", 1, new Vector3(28, 20)) },
             Level.layerCoords.coordinates.Select(c => (c.value, c.type, c.transform.position)));
         play.Line("!key escape");
         Assert.True(Open("Tiles"));
@@ -98,7 +107,7 @@ public class EditorTests
         Cell(play, 0, 0);
         Assert.True(Open("missile"));
         Assert.Equal(("5", true), (GameObject.Find("frequency").GetComponent<InputField>().text, GameObject.Find("spawn").GetComponent<Toggle>().isOn));
-        SetField("frequency", "2");
+        Enter(play, "frequency", "2");
         play.Line("!ui spawn");
         play.Line("!ui Apply");
         var turret = (MissilBase)ActorOf<BulletMissil>();
@@ -107,7 +116,7 @@ public class EditorTests
         play.Line("!ui Edit");
         Cell(play, -3, 0);
         Assert.True(Open("movible"));
-        SetField("distance", "30");
+        Enter(play, "distance", "30");
         play.Line("!ui Vertical");
         play.Line("!ui Apply");
         var platform = (Movible)ActorOf<Movible>();
@@ -146,12 +155,12 @@ public class EditorTests
             PutActor(play, 5, -3, 0);
             play.Line("!ui Edit");
             Cell(play, 1, 0);
-            SetField("frequency", "3");
+            Enter(play, "frequency", "3");
             play.Line("!ui spawn");
             play.Line("!ui Apply");
             play.Line("!ui Edit");
             Cell(play, -3, 0);
-            SetField("distance", "30");
+            Enter(play, "distance", "30");
             play.Line("!ui Vertical");
             play.Line("!ui Apply");
             play.Line("!ui Coords");

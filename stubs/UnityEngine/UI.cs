@@ -71,13 +71,28 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ActivateInputField() => focused = this;
+        [NonSerialized] bool selectAll;
+
+        /// <summary>A field that gains focus selects all of its text, so the next character replaces it.</summary>
+        public void ActivateInputField()
+        {
+            if (focused != this) selectAll = true;
+            focused = this;
+        }
+
+        /// <summary>A hidden field gives its focus up.</summary>
+        internal override void OnDisableInternal()
+        {
+            if (focused == this) focused = null;
+            base.OnDisableInternal();
+        }
 
         /// <summary>A typed character, taken while the field is focused, shown and interactable.</summary>
         public static void Type(char c)
         {
-            if (focused != null && focused.interactable && focused.gameObject.activeInHierarchy)
-                Engine.Try(() => focused.text += c);
+            var f = focused;
+            if (f != null && f.interactable && f.gameObject.activeInHierarchy)
+                Engine.Try(() => { f.text = (f.selectAll ? "" : f.text) + c; f.selectAll = false; });
         }
     }
 }
