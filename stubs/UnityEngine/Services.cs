@@ -216,7 +216,7 @@ namespace UnityEngine
         [NonSerialized] bool playing;
         [NonSerialized] float startedAt;
 
-        /// <summary>The names of the clips started, in order, for the host to show; it clears them.</summary>
+        /// <summary>The names of the clips started, in order, for the host to show; it clears them after each line, and Reset clears them too.</summary>
         public static readonly List<string> started = new List<string>();
 
         public bool isPlaying => playing && clip != null && (loop || Time.time - startedAt < clip.length);
