@@ -15,20 +15,24 @@ public class LayoutMove : MonoBehaviour {
     public void OnClickLeft()
     {
         target.transform.position += Vector3.left;
+        target.GetComponent<Actor>().basePos += Vector3.left;
     }
 
     public void OnClickRight()
     {
         target.transform.position += Vector3.right;
+        target.GetComponent<Actor>().basePos += Vector3.right;
     }
 
     public void OnClickUp()
     {
         target.transform.position += Vector3.up;
+        target.GetComponent<Actor>().basePos += Vector3.up;
     }
 
     public void OnClickDown()
     {
         target.transform.position += Vector3.down;
+        target.GetComponent<Actor>().basePos += Vector3.down;
     }
 }

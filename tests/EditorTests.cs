@@ -131,11 +131,11 @@ public class EditorTests
         play.Line("!ui Move");
         Cell(play, 0, 0);
         Assert.True(Open("layoutMove"));
-        var at = turret.transform.position;
+        var (at, basePos) = (turret.transform.position, turret.basePos);
         play.Line("!ui Right");
         play.Line("!ui Right");
         play.Line("!ui Up");
-        Assert.Equal(at + new Vector3(2, 1), turret.transform.position);
+        Assert.Equal((at + new Vector3(2, 1), basePos + new Vector3(2, 1)), (turret.transform.position, turret.basePos));
         play.Line("!key escape");
         Assert.False(Open("layoutMove"));
     }
