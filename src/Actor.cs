@@ -20,7 +20,7 @@ public class Actor : MonoBehaviour
     public float offsetx;
     /// <summary>
     /// The result depends on both the designed facing and the requested one. Flips use a negative
-    /// localScale, and vertical facings rotate 90 degrees about Z.
+    /// localScale, and facings across the designed axis rotate 90 degrees about Z.
     /// </summary>
     public void Rotate(DIRECTION _direction)
     {
@@ -75,7 +75,7 @@ public class Actor : MonoBehaviour
                         break;
                     case DIRECTION.DOWN:
                         transform.localScale = new Vector3(1, -1, 1);
-                        transform.rotation = Quaternion.AngleAxis(+90, Vector3.forward);
+                        transform.rotation = Quaternion.AngleAxis(-90, Vector3.forward);
                         break;
                     default:
                         break;
@@ -114,19 +114,20 @@ public class Actor : MonoBehaviour
                 switch (currentDirection)
                 {
                     case DIRECTION.LEFT:
-                        transform.localScale = new Vector3(-1, 1, 1);
-                        transform.localRotation = Quaternion.identity;
+                        transform.localScale = new Vector3(1, 1, 1);
+                        transform.rotation = Quaternion.AngleAxis(-90, Vector3.forward);
                         break;
                     case DIRECTION.RIGHT:
                         transform.localScale = new Vector3(1, 1, 1);
-                        transform.localRotation = Quaternion.identity;
-                        break;
-                    case DIRECTION.UP:
-                        transform.localScale = new Vector3(1, 1, 1);
                         transform.rotation = Quaternion.AngleAxis(+90, Vector3.forward);
                         break;
-                    // Facing down from a down-designed actor leaves the transform unchanged.
+                    case DIRECTION.UP:
+                        transform.localScale = new Vector3(1, -1, 1);
+                        transform.rotation = Quaternion.identity;
+                        break;
                     case DIRECTION.DOWN:
+                        transform.localScale = new Vector3(1, 1, 1);
+                        transform.localRotation = Quaternion.identity;
                         break;
                     default:
                         break;

@@ -44,6 +44,8 @@ public class Aplastador : Actor
     void Fall()
     {
         falling = true;
+        xt = transform.position.x;
+        yt = transform.position.y;
     }
 
     private void Update()
@@ -54,9 +56,6 @@ public class Aplastador : Actor
 
         if (falling)
         {
-            xt = transform.position.x;
-            yt = transform.position.y;
-
             box.CheckLimitY();
 
             // The one-unit tolerance counts it as grounded while it is just above the limit.
@@ -81,8 +80,8 @@ public class Aplastador : Actor
             yt += speedY * Time.deltaTime;
             xt += speedX * Time.deltaTime;
 
-            // The position is snapped to whole units. xt and yt are read again from the snapped
-            // position each frame.
+            // The position is snapped to whole units, while xt and yt keep the unsnapped fall, so
+            // steps under half a unit add up at any frame rate.
             transform.position = new Vector3(Mathf.RoundToInt(xt), Mathf.RoundToInt(yt), 0);
         }
         else

@@ -27,11 +27,11 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	public void MuteSFX(){
-		isMuteSFX = false;
+		isMuteSFX = true;
 	}
 
 	public void MuteMusic(){
-		isMuteMusic = false;
+		isMuteMusic = true;
 	}
 
 	public void PlaySFX(AudioClip audioclip){
@@ -138,7 +138,7 @@ public class AudioManager : MonoBehaviour {
 	#region OTHER_FUNC
 	public void FadeTo(int id)
 	{
-		IEnumerator coroutineFade = FadeOut(this.audioSource,0.5f);
+		IEnumerator coroutineFade = FadeOut(this.audioSource,0.5f,id);
 		
 		StartCoroutine(coroutineFade);
 	}
@@ -146,9 +146,9 @@ public class AudioManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Volume drops linearly over FadeTime seconds. Starting from 1 with FadeTime 0.5, it falls 2
-	/// per second. It then restores the start volume, switches to theme 1 and fades in.
+	/// per second. It then switches to theme id and fades in from silence.
 	/// </summary>
-	public IEnumerator FadeOut(AudioSource audioSource, float FadeTime) {
+	public IEnumerator FadeOut(AudioSource audioSource, float FadeTime, int id) {
 		float startVolume = audioSource.volume;
 		
 		while (audioSource.volume > 0) {
@@ -158,10 +158,10 @@ public class AudioManager : MonoBehaviour {
 		}
 		
 		audioSource.Stop ();
-		audioSource.volume = startVolume;
+		audioSource.volume = 0;
 
 
-		audioSource.clip = themesClipCollection[1];
+		audioSource.clip = themesClipCollection[id];
 
 
 		audioSource.Play ();
@@ -173,8 +173,7 @@ public class AudioManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Rises at 1/FadeTime per second until it reaches 1, then goes back to the volume it had at
-	/// the start.
+	/// Rises at 1/FadeTime per second until it reaches 1, then stays at 1.
 	/// </summary>
 	public IEnumerator FadeIn(AudioSource audioSource, float FadeTime) {
 		float startVolume = audioSource.volume;
@@ -185,7 +184,7 @@ public class AudioManager : MonoBehaviour {
 			yield return null;
 		}
 		
-		audioSource.volume = startVolume;
+		audioSource.volume = 1;
 	}
 
 	#endregion

@@ -65,6 +65,11 @@ public class De1 : MonoBehaviour
         EventManager.OnEnterConsole -= CheckResponse;
     }
 
+    private void OnDestroy()
+    {
+        RemoveEvents();
+    }
+
     private void Start()
     {
         AddEvents();

@@ -135,7 +135,7 @@ public class DialogueManager : MonoBehaviour
 				}
 			}
 
-			if (Input.GetKeyDown(KeyCode.Space))
+			if (typing && Input.GetKeyDown(KeyCode.Space))
 			{
 				counterSpeed = 0;
 				OnCompleteTyping();

@@ -9,7 +9,7 @@ public class Door : MonoBehaviour
     /// </summary>
     public virtual void OnArrive()
     {
-        if (GoTo != null)
+        if (!string.IsNullOrEmpty(GoTo))
         {
             SceneMan.Instance.GoToScene(GoTo);
         }

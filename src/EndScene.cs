@@ -58,6 +58,7 @@ public class EndScene : MonoBehaviour
         
         yield return new WaitForSeconds(1f);
         question.SetActive(true);
+        yield return new WaitForSeconds(1f);
         question.SetActive(false);
         glitch.GetComponent<Animator>().SetTrigger("end");
 
@@ -116,9 +117,9 @@ public class EndScene : MonoBehaviour
         if(counter > tToChange)
         {
             counter = 0;
-            val++;
+            if (val < limit) val++;
             numDeadths_txt.text = string.Empty+val;
-            // With a limit of zero or less, the first step still shows 1 before the count stops.
+            // With a limit of zero or less, the count stops at 0.
             if(val >= limit)
             {
                 increase = false;

@@ -97,8 +97,11 @@ public class Game : MonoBehaviour
         // The next planet comes from the planet last loaded as a level, not from idPlanet.
         idPlanet = currentGameLevel+1;
 
-        // This is stored without comparing, so it can lower the saved maximum.
-        DataManager.Instance.SetMaxLevel(idPlanet);
+        // As in LoadPlanetScene, the stored maximum only rises.
+        if (idPlanet > DataManager.Instance.GetMaxLevelAchieve())
+        {
+            DataManager.Instance.SetMaxLevel(idPlanet);
+        }
 
         if (idPlanet == idEndLevel)
             SceneMan.Instance.GoToScene("end_scene");

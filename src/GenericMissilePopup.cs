@@ -31,8 +31,10 @@ public class GenericMissilePopup : EditorPopup {
 
     public void OnClickApply()
     {
-        // float.Parse throws on empty or non-numeric text, and then the popup stays open.
-        missilBase.SetData(float.Parse(freq_input.text), shotSpawn_toogle.isOn);
+        // Empty or non-numeric text keeps the current frequency.
+        float freq;
+        if (!float.TryParse(freq_input.text, out freq)) freq = missilBase.timeToShot;
+        missilBase.SetData(freq, shotSpawn_toogle.isOn);
 
         Close();
     }

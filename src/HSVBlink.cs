@@ -22,14 +22,17 @@ public class HSVBlink : MonoBehaviour
 
     bool activeEffect = false;
 
+    float setDuration;
+
     private void Awake()
     {
         hsvColor = GetComponent<HSVColor>();
+        setDuration = _duration;
     }
 
     public void StartBlink(BlinkDelegate callback = null)
     {
-        StartBlink(_duration, _blink_time, callback);
+        StartBlink(setDuration, _blink_time, callback);
     }
 
     /// <summary>
@@ -69,8 +72,8 @@ public class HSVBlink : MonoBehaviour
 
         if (blinking)
         {
-            // _duration counts down the remaining time, so it replaces the inspector value for
-            // later parameterless StartBlink calls.
+            // _duration counts down the remaining time; parameterless StartBlink calls use the
+            // inspector value kept at Awake.
             _duration -= Time.deltaTime;
 
             if (_duration > 0.0f)

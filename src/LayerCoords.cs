@@ -66,8 +66,9 @@ public class LayerCoords : MonoBehaviour
 
     public void RemoveTile(Coordinate coordinate)
     {
-        // Despawns the text label and the marker; the over label is not despawned here.
+        // Despawns both text labels and the marker.
         TrashMan.despawn(coordinate.text.gameObject);
+        TrashMan.despawn(coordinate.textOver.gameObject);
         TrashMan.despawn(coordinate.gameObject);
         coordinates.Remove(coordinate);
     }

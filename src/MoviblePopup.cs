@@ -14,6 +14,7 @@ public class MoviblePopup : EditorPopup {
     base.Open(_callback);
     movible = _movible;
     distanceTxt.text = _movible.numPixels.ToString();
+    directionMovement = _movible.directionMovement;
   }
 
   public void OnClickExit() {
@@ -25,9 +26,10 @@ public class MoviblePopup : EditorPopup {
   }
 
   public void OnClickApply() {
-    // float.Parse throws on empty or non-numeric text, leaving the popup open and the actor
-    // unchanged.
-    movible.SetData(float.Parse(distanceTxt.text), directionMovement, 1);
+    // Empty or non-numeric text keeps the current distance.
+    float distance;
+    if (!float.TryParse(distanceTxt.text, out distance)) distance = movible.numPixels;
+    movible.SetData(distance, directionMovement, 1);
     Close();
   }
 }

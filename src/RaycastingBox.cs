@@ -59,7 +59,19 @@ public class RaycastingBox : MonoBehaviour
         minG = Mathf.Max(oLeft.y, oRight.y);
 
         // A hit counts as a platform only when the player's pivot is less than 2 units above the
-        // hit point.
+        // hit point. The left ray decides first, so a left miss clears isOnMovible before the
+        // centre and right rays can still find a platform.
+        if (rh_bottomLeft && rh_bottomLeft.collider.tag == "Movible" && transform.position.y - rh_bottomLeft.point.y < 2f)
+        {
+            isOnMovible = true;
+            movible = rh_bottomLeft.collider.gameObject;
+        }
+        else
+        {
+            isOnMovible = false;
+            movible = null;
+        }
+
         if (rh_bottomCenter && rh_bottomCenter.collider.tag == "Movible")
         {
             if (transform.position.y - rh_bottomCenter.point.y < 2f)
@@ -76,19 +88,6 @@ public class RaycastingBox : MonoBehaviour
                 isOnMovible = true;
                 movible = rh_bottomRight.collider.gameObject;
             }
-        }
-
-        // This if/else always decides last, so the left ray overrides the centre and right
-        // results: a left miss clears isOnMovible even if the others found a platform.
-        if (rh_bottomLeft && rh_bottomLeft.collider.tag == "Movible" && transform.position.y - rh_bottomLeft.point.y < 2f)
-        {
-            isOnMovible = true;
-            movible = rh_bottomLeft.collider.gameObject;
-        }
-        else
-        {
-            isOnMovible = false;
-            movible = null;
         }
 
         return minG;

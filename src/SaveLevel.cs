@@ -21,9 +21,9 @@ public class SaveLevel : MonoBehaviour {
             using (XmlWriter writer = XmlWriter.Create(swriter)) {
 
                 writer.WriteStartDocument();
-                // levelName becomes the element name, so it must be a valid XML name; spaces or a
-                // leading digit make the writer throw.
-                writer.WriteStartElement(level.levelName);
+                // levelName becomes the element name, encoded so that spaces or a leading digit
+                // still make a valid XML name; LoadLevel does not read it.
+                writer.WriteStartElement(XmlConvert.EncodeLocalName(level.levelName));
 
                 writer.WriteStartElement("datalvl");
                 writer.WriteAttributeString("tileset", level.idTileset.ToString());
@@ -92,7 +92,7 @@ public class SaveLevel : MonoBehaviour {
         using (XmlWriter writer = XmlWriter.Create(path)) {
 
             writer.WriteStartDocument();
-            writer.WriteStartElement(level.levelName);
+            writer.WriteStartElement(XmlConvert.EncodeLocalName(level.levelName));
 
             writer.WriteStartElement("datalvl");
             writer.WriteAttributeString("tileset", level.idTileset.ToString());

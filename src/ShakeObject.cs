@@ -61,15 +61,15 @@ public class ShakeObject : MonoBehaviour
 
     /// <summary>
     /// A shake of equal magnitude extends the current one; a stronger one restarts it; a weaker one
-    /// only moves the rest point.
+    /// changes nothing but the callback.
     /// </summary>
     public void Shake(float duration, float magnitude, OnCompleteShakeObject _callback)
     {
         callback = _callback;
 
-        // The rest point is reset on every call, so a call during a shake makes the shaken
-        // position the new rest point.
-        initialPos = transform.position;
+        // The rest point is taken only when no shake runs, so a call during a shake keeps it.
+        if (!shaking)
+            initialPos = transform.position;
 
         Vector3 originalPos = initialPos;
 

@@ -143,10 +143,10 @@ public class EditorTests
     [Fact]
     public void ASavedLevelLoadsBackByName()
     {
-        var file = Path.Combine(Application.dataPath, "StreamingAssets", "Maps", "CASTLE.xml");
+        var file = Path.Combine(Application.dataPath, "StreamingAssets", "Maps", "OLD CASTLE.xml");
         try
         {
-            using var play = NewLevel("castle", 1);
+            using var play = NewLevel("old castle", 1);
             play.Line("!ui Tiles");
             play.Line("!ui button(Clone) 3");
             Cell(play, 0, 0);
@@ -176,15 +176,20 @@ public class EditorTests
             Assert.True(Game.Instance.coordinateSystem.gameObject.activeSelf);
 
             play.Line("/probeeditor");
-            play.Line("castle");
+            play.Line("old castle");
             play.Line("!ui Load");
-            Assert.Equal(("CASTLE", 1, 2, false), (Level.levelName, Level.idTileset, Level.layerSolid.tiles[7, 8], Open("settings")));
+            Assert.Equal(("OLD CASTLE", 1, 2, false), (Level.levelName, Level.idTileset, Level.layerSolid.tiles[7, 8], Open("settings")));
             var turret = (MissilBase)ActorOf<BulletMissil>();
             var platform = (Movible)ActorOf<Movible>();
             Assert.Equal((new Vector3(12, 0), 3f, false), (turret.basePos, turret.timeToShot, turret.shotOnSpawn));
             Assert.Equal((30f, 0), (platform.numPixels, platform.directionMovement));
             Assert.Equal(new[] { "ab" }, Level.layerCoords.coordinates.Select(c => c.value));
             Assert.Equal("tileset1_2", Engine.Objects.First(o => o.activeInHierarchy && o.name == "tile_base(Clone)").GetComponent<SpriteRenderer>().sprite.name);
+            play.Line("!ui Edit");
+            Cell(play, -3, 0);
+            Enter(play, "distance", "25");
+            play.Line("!ui Apply");
+            Assert.Equal((25f, 0), (platform.numPixels, platform.directionMovement));
 
             play.Line("!ui Exit");
             play.Line("/probeeditor");
@@ -201,14 +206,14 @@ public class EditorTests
     [Fact]
     public void PlayTestsTheLevelAsDrawn()
     {
-        using var play = NewLevel("trial", 0);
+        using var play = NewLevel("2 trial", 0);
         play.Line("!ui Tiles");
         play.Line("!ui button(Clone) 1");
         Cell(play, 0, -1);
         play.Line("!key escape");
         PutActor(play, 4, 0, 0);
         play.Line("!ui Play");
-        Assert.Equal(("lvl_base", true, "TRIAL"), (Play.Scene, Game.Instance.isGameTest, Play.Text("planet_name")));
+        Assert.Equal(("lvl_base", true, "2 TRIAL"), (Play.Scene, Game.Instance.isGameTest, Play.Text("planet_name")));
         Assert.Equal(0, Level.layerSolid.tiles[8, 8]);
         Assert.Equal(new Vector3(4, 0), Play.PlayerAt);
         Assert.True(Game.Instance.coordinateSystem.gameObject.activeSelf);
@@ -274,5 +279,6 @@ public class EditorRules
         play.Line("!ui Edit");
         play.Line("!rclick 272 272");
         Assert.Equal((-1, 0, 0), (level.layerSolid.tiles[7, 8], level.layerActor.actors.Count, level.layerCoords.coordinates.Count));
+        Assert.DoesNotContain(Engine.Objects, o => o.activeInHierarchy && o.name.StartsWith("coordinateUI"));
     }
 }

@@ -34,6 +34,13 @@ public class LevelTests
         play.Line("go2");
         play.Line("exit");
         Assert.Equal(("end_scene", 2), (Play.Scene, PlayerPrefs.GetInt("ml0")));
+
+        play.Restart("03_main_menu");
+        play.Line("/map");
+        play.Line("lvl1");
+        play.Line("go1");
+        play.Line("exit");
+        Assert.Equal(("BETA", 2), (Play.Text("planet_name"), PlayerPrefs.GetInt("ml0")));
     }
 
     [Fact]
@@ -52,6 +59,12 @@ public class LevelTests
             Assert.Equal(offset, Play.PlayerAt - platform.position);
         }
         Assert.NotEqual(from, platform.position.x);
+
+        using var edge = new Play("03_main_menu");
+        edge.LoadTestLevel("<actor x=\"-48\" y=\"4\" d=\"0\" t=\"3\" /><actor x=\"-40\" y=\"0\" d=\"0\" t=\"4\" md=\"1\" np=\"20\" />");
+        platform = Game.Instance.level.layerActor.actors[0].transform;
+        edge.Wait(0.5f);
+        Assert.Equal(new Vector3(-8, 4), Play.PlayerAt - platform.position);
     }
 
     [Fact]
@@ -147,6 +160,14 @@ public class HazardRules
         play.Wait(1);
         Assert.Equal(landed, crusher.position);
         Assert.False(Game.Instance.player.isDie);
+
+        using var fast = new Play("03_main_menu");
+        fast.LoadTestLevel(PlayerStart + "<actor x=\"0\" y=\"24\" d=\"0\" t=\"5\" /><coords x=\"7\" y=\"8\" s=\"go\" t=\"0\" />");
+        crusher = Game.Instance.level.layerActor.actors[0].transform;
+        Application.targetFrameRate = 144;
+        fast.Line("go");
+        for (int i = 0; i < 144 * 3; i++) Engine.Step();
+        Assert.True(crusher.position.y <= -30, crusher.position.ToString());
     }
 
     [Fact]

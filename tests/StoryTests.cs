@@ -43,6 +43,7 @@ public class StoryTests
             if (key == "king_dialog_1") Assert.Equal(-20, Play.PlayerAt.x);
         }
         Assert.Equal(expected.Select(S), told);
+        Assert.Equal(new Vector3(0, 0, -10), GameObject.Find("Main Camera").transform.position);
 
         var king = GameObject.Find("king").GetComponent<Renderer>();
         var shown = new HashSet<string>();
@@ -129,6 +130,10 @@ public class StoryTests
         Assert.True(ConsoleOn);
         play.Wait(1);
         Assert.Equal("03_main_menu", Play.Scene);
+
+        using var deathless = new Play("end_scene");
+        deathless.Wait(7);
+        Assert.Equal("0", Play.Text("deaths"));
     }
 }
 
@@ -186,5 +191,10 @@ public class DialogueRules
         Assert.True(blinks.Count >= 6);
         for (int i = 1; i < blinks.Count; i++) Assert.NotEqual(blinks[i - 1], blinks[i]);
         Assert.Equal(new[] { new Vector4(0, -1, 1, 0), new Vector4(0, 0, 0, 0) }.OrderBy(v => v.y), blinks.Distinct().OrderBy(v => v.y));
+
+        king.GetComponent<HSVBlink>().StartBlink();
+        for (int i = 0; i < 10; i++) Engine.Step();
+        king.GetComponent<Renderer>().GetPropertyBlock(block);
+        Assert.NotEqual(new Vector4(0.5f, 0, 0, 0), block.GetVector("_HSVAAdjust"));
     }
 }
