@@ -176,8 +176,6 @@ public class AudioManager : MonoBehaviour {
 	/// Rises at 1/FadeTime per second until it reaches 1, then stays at 1.
 	/// </summary>
 	public IEnumerator FadeIn(AudioSource audioSource, float FadeTime) {
-		float startVolume = audioSource.volume;
-		
 		while (audioSource.volume < 1) {
 			audioSource.volume += 1 * Time.deltaTime / FadeTime;
 			
