@@ -69,7 +69,7 @@ public class Aplastador : Actor
             {
                 // Gravity is 250 units/s², capped at maxFallSpeed. For example, at 60 fps it gains
                 // about -4.2 speed per frame.
-                speedY = Mathf.Max(speedY + -250 * Time.deltaTime, maxFallSpeed);
+                speedY = Mathf.Max(speedY + Constants.GRAVITY * Time.deltaTime, maxFallSpeed);
             }
 
             if (!lastIsOnGround && isOnGround)

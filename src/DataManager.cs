@@ -55,13 +55,13 @@ public class DataManager : MonoBehaviour {
 
 			int version = PlayerPrefs.GetInt("version");
 
-			if (version < 2) {
+			if (version < Constants.VERSION) {
 
 				PlayerPrefs.DeleteAll();
 			}
 
 		}else{
-			PlayerPrefs.SetInt("version", 2);
+			PlayerPrefs.SetInt("version", Constants.VERSION);
 			InitializeData();
 		}
 	}

@@ -42,9 +42,9 @@ public class Grid : MonoBehaviour
         //Convert Coordinate to Col/Row
         curGridCoord = new IntVector2(ConvertToColumn(curWorldPosition.x), ConvertToRow(curWorldPosition.y));
         //Convert Col/Row to coordinateWorld
-        curWorldPosition.x = curGridCoord.x * 8 + 4;
+        curWorldPosition.x = curGridCoord.x * Constants.TILESIZE + Constants.TILESIZE2;
         // Cell centre, e.g. world x 13 gives column floor(13/8)=1 and centre x 12.
-        curWorldPosition.y = curGridCoord.y * 8 + 4;
+        curWorldPosition.y = curGridCoord.y * Constants.TILESIZE + Constants.TILESIZE2;
         //Calculate array index based in coordinates
         CalculateArrayIndex();
     }
@@ -52,12 +52,12 @@ public class Grid : MonoBehaviour
     int ConvertToColumn(float x)
     {
         // Floor rather than truncation, so -3 maps to column -1, not 0.
-        return (int)Mathf.Floor(x / 8);
+        return (int)Mathf.Floor(x / Constants.TILESIZE);
     }
 
     int ConvertToRow(float y)
     {
-        return (int)Mathf.Floor(y / 8);
+        return (int)Mathf.Floor(y / Constants.TILESIZE);
     }
 
     void CalculateArrayIndex()

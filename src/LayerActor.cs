@@ -74,7 +74,7 @@ public class LayerActor : MonoBehaviour
         // Actor id 3 is the player. In the editor it is instantiated, not parented to the
         // container, and never initialized. In game it comes from the pool, becomes
         // Game.Instance.player and is not added to actors.
-        if (idActor == 3)
+        if (idActor == (int)TypeActors.PLAYER)
         {
             if (isEditor)
             {

@@ -14,11 +14,11 @@ public class LayerSolid : MonoBehaviour
         container = _container;
         level = GetComponent<Level>();
 
-        tiles = new int[14, 16];
+        tiles = new int[Constants.ROWS, Constants.COLUMNS];
 
-        for(int i = 0; i < 14; i++)
+        for(int i = 0; i < Constants.ROWS; i++)
         {
-            for(int j = 0; j < 16; j++)
+            for(int j = 0; j < Constants.COLUMNS; j++)
             {
                 tiles[i, j] = -1;
             }
@@ -35,7 +35,7 @@ public class LayerSolid : MonoBehaviour
     {
         // Converts an index to a world position, e.g. index (7,8) gives (4,4), the centre of grid
         // cell (0,0).
-        Vector3 worldPos = new Vector2(-60 + index.y*8, 60-index.x*8);          
+        Vector3 worldPos = new Vector2(-60 + index.y*Constants.TILESIZE, 60-index.x*Constants.TILESIZE);          
 
         CreateTile(worldPos, idTile);
         tiles[index.x, index.y] = idTile;

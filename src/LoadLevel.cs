@@ -91,9 +91,9 @@ public class LoadLevel : MonoBehaviour
             DIRECTION dir = DIRECTION.LEFT;
             string cs = String.Empty;
 
-            for (int i = 0; i < 14; i++)
+            for (int i = 0; i < Constants.ROWS; i++)
             {
-                for (int j = 0; j < 16; j ++)
+                for (int j = 0; j < Constants.COLUMNS; j ++)
                 {
                     tempTile = int.Parse(tilesArray[counter]);
                     if (tempTile != -1)
@@ -114,7 +114,7 @@ public class LoadLevel : MonoBehaviour
 
                 // Types 0 and 1 are missiles and must have f and spw attributes; spw counts as
                 // true only when it is 1.
-                if (ct == 0 || ct == 1)
+                if (ct == (int)TypeActors.BASE_MISSIL || ct == (int)TypeActors.CANON)
                 {
                     float f = float.Parse(actorsNodes[i].Attributes["f"].Value);
                     bool spw = (int.Parse(actorsNodes[i].Attributes["spw"].Value) == 1) ? true : false;

@@ -54,7 +54,7 @@ public class PixelCamera : MonoBehaviour
 
 		this._camera.orthographicSize = 64;
 		
-		Screen.SetResolution(128 * _scale,128 * _scale, false);
+		Screen.SetResolution(Constants.WIDTH * _scale,Constants.HIGH * _scale, false);
 
 		DataManager.Instance.SetxXScale ( _scale);
 	

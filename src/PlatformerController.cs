@@ -50,7 +50,7 @@ public class PlatformerController : MonoBehaviour
 			yt = box.limitMinY;
 		}
         else
-            speedY = Mathf.Max(speedY + -250 * Time.deltaTime, maxFallSpeed);
+            speedY = Mathf.Max(speedY + Constants.GRAVITY * Time.deltaTime, maxFallSpeed);
 
         // Runs only on the first frame of landing, so offsetX and the landing smoke are set once
         // per landing.

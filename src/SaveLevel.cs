@@ -32,8 +32,8 @@ public class SaveLevel : MonoBehaviour {
                 string dataTile = string.Empty;
                 // The grid is fixed at 14 rows by 16 columns, written row by row as 224 values,
                 // each followed by a comma, including the last.
-                for (int i = 0; i < 14; i++) {
-                    for (int j = 0; j < 16; j++) {
+                for (int i = 0; i < Constants.ROWS; i++) {
+                    for (int j = 0; j < Constants.COLUMNS; j++) {
                         dataTile += level.layerSolid.tiles[i, j].ToString() + ",";
                     }
                 }
@@ -99,8 +99,8 @@ public class SaveLevel : MonoBehaviour {
             writer.WriteEndElement();
 
             string dataTile = string.Empty;
-            for (int i = 0; i < 14; i++) {
-                for (int j = 0; j < 16; j++) {
+            for (int i = 0; i < Constants.ROWS; i++) {
+                for (int j = 0; j < Constants.COLUMNS; j++) {
                     dataTile += level.layerSolid.tiles[i, j].ToString() + ",";
                 }
             }
