@@ -128,7 +128,7 @@ public class Aplastador : Actor
     {
         falling = false;
 
-        GameObject go = PoolManager.Instance.GetSmocke(transform.position);
+        PoolManager.Instance.GetSmocke(transform.position);
 
         AudioManager.Instance.PlaySFX(26);
     }

@@ -38,7 +38,7 @@ public class Bullet : Hazard
         isKill = true;
         StopAllCoroutines();
 
-        GameObject exp = PoolManager.Instance.GetBulletExplosion(transform.position + Vector3.down * 2);
+        PoolManager.Instance.GetBulletExplosion(transform.position + Vector3.down * 2);
         PoolManager.Instance.ReturnToPool(gameObject);
 
         AudioManager.Instance.PlaySFX(14);

@@ -154,9 +154,9 @@ public class IntroScreen : MonoBehaviour
         yield return new WaitForSeconds(1f);
 
         PlayClip(11, 0.5f);
-        GameObject portal = PoolManager.Instance.GetPortal(player.transform.position);
+        PoolManager.Instance.GetPortal(player.transform.position);
 
-        GameObject particles = PoolManager.Instance.GetParticlesTransmit(player.transform.position);
+        PoolManager.Instance.GetParticlesTransmit(player.transform.position);
 
 
 

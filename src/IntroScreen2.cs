@@ -233,9 +233,9 @@ public class IntroScreen2 : MonoBehaviour
 
         PlayClip(11, 0.5f);
         // The pooled portal and particles are not kept after they are taken.
-        GameObject portal = PoolManager.Instance.GetPortal(player.transform.position);
+        PoolManager.Instance.GetPortal(player.transform.position);
 
-        GameObject particles = PoolManager.Instance.GetParticlesTransmit(player.transform.position);
+        PoolManager.Instance.GetParticlesTransmit(player.transform.position);
 
 
 

@@ -42,7 +42,7 @@ public class LayerActor : MonoBehaviour
 
     void CreateMissileActor(Vector3 pos, int idActor, DIRECTION direction, float f, bool spwn, bool isEditor)
     {
-        GameObject go = (GameObject)GameObject.Instantiate(Game.Instance.actorCollection.prefabs[idActor]);
+        GameObject go = GameObject.Instantiate(Game.Instance.actorCollection.prefabs[idActor]);
         go.GetComponent<Actor>().idActor = idActor;
         go.GetComponent<Actor>().basePos = pos;
         // Rotation and data are set before Initialize, which runs after parenting and positioning.
@@ -57,7 +57,7 @@ public class LayerActor : MonoBehaviour
 
     void CreateMovibleActor(Vector3 pos, int idActor, DIRECTION direction, int numpix, int directionMovement, int factor, bool isEditor)
     {
-        GameObject go = (GameObject)GameObject.Instantiate(Game.Instance.actorCollection.prefabs[idActor]);
+        GameObject go = GameObject.Instantiate(Game.Instance.actorCollection.prefabs[idActor]);
         go.GetComponent<Actor>().idActor = idActor;
         go.GetComponent<Actor>().basePos = pos;
         go.GetComponent<Actor>().Rotate(direction);
@@ -78,7 +78,7 @@ public class LayerActor : MonoBehaviour
         {
             if (isEditor)
             {
-                GameObject player = (GameObject)GameObject.Instantiate(Game.Instance.actorCollection.prefabs[idActor]);
+                GameObject player = GameObject.Instantiate(Game.Instance.actorCollection.prefabs[idActor]);
                 player.transform.position = pos;
                 player.GetComponent<Actor>().basePos = pos;
                 player.GetComponent<Actor>().idActor = idActor;
@@ -93,7 +93,7 @@ public class LayerActor : MonoBehaviour
         }
         else
         {
-            GameObject actor = (GameObject)GameObject.Instantiate(Game.Instance.actorCollection.prefabs[idActor]);
+            GameObject actor = GameObject.Instantiate(Game.Instance.actorCollection.prefabs[idActor]);
             Actor actorView = actor.GetComponent<Actor>();
             actorView.idActor = idActor;
 

@@ -66,8 +66,7 @@ public class LoadLevel : MonoBehaviour
             {
                 // Only saved maps are read from disk under StreamingAssets/Maps.
                 xmlDoc1.Load(@path);
-                var x = xmlDoc1.InnerXml;
-                xmlDoc.LoadXml(x);
+                xmlDoc.LoadXml(xmlDoc1.InnerXml);
             }  
 
             XmlNodeList lvlDataNode = xmlDoc.GetElementsByTagName("datalvl");

@@ -25,7 +25,6 @@ public class OptionsScreen : MonoBehaviour
     /// </summary>
     public void Do(int id) 
     {
-        int total = 3 + 1;
         switch (id)
         {
             case 0:

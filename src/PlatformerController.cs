@@ -85,12 +85,12 @@ public class PlatformerController : MonoBehaviour
             // Remembers where along the platform the player landed, so riding keeps that spot.
             offsetX = xt - box.movible.transform.position.x;
 
-            GameObject go = PoolManager.Instance.GetSmocke(box.movible.transform.position + Vector3.up * 4);
+            PoolManager.Instance.GetSmocke(box.movible.transform.position + Vector3.up * 4);
             AudioManager.Instance.PlaySFX(26);
         }
 		else
 		{
-			GameObject go = PoolManager.Instance.GetSmocke(transform.position);
+			PoolManager.Instance.GetSmocke(transform.position);
             AudioManager.Instance.PlaySFX(26);
         }
 	}

@@ -63,7 +63,7 @@ public class Player : MonoBehaviour
             isDie = true;
             StartCoroutine(WaitingToEndDieAnimation());
 
-            GameObject go = PoolManager.Instance.GetExplosion(transform.position + Vector3.down * 4);
+            PoolManager.Instance.GetExplosion(transform.position + Vector3.down * 4);
 
             // Only the sprite is hidden here; the object stays active until the coroutine
             // finishes.

@@ -16,8 +16,8 @@ public class PlayerTransmision : MonoBehaviour
         // landing.
         player.platformerController.lastIsOnGround = false;
 
-        GameObject goIn = PoolManager.Instance.GetPortal(to.transform.position);
-        GameObject g = PoolManager.Instance.GetParticlesTransmit(transform.position);
+        PoolManager.Instance.GetPortal(to.transform.position);
+        PoolManager.Instance.GetParticlesTransmit(transform.position);
         to.OnStartTransmition();
         Game.Instance.coordinateSystem.UnlockNextPortal();
 

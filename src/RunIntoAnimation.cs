@@ -29,7 +29,7 @@ public class RunIntoAnimation : MonoBehaviour
     public void GenerateSmocke()
     {
         intro.introPlayer = false;
-        GameObject go = PoolManager.Instance.GetSmocke(player.transform.position);
+        PoolManager.Instance.GetSmocke(player.transform.position);
         AudioManager.Instance.PlaySFX(26);
     }
 }

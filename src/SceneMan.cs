@@ -44,7 +44,7 @@ public class SceneMan : MonoBehaviour {
 
 		currentScene = scene;
 
-		GameObject instance = Instantiate(prefabTransition);
+		Instantiate(prefabTransition);
 		StartCoroutine(LoadYourAsyncScene(currentScene));
 	}
 

@@ -17,7 +17,7 @@ public class Skull : Actor
             return;
         alreadyExplode = true;
 
-        GameObject go = PoolManager.Instance.GetExplosionWidow(transform.position);
+        PoolManager.Instance.GetExplosionWidow(transform.position);
 
         // Sweeps an 8-radius circle 8 units upward, so the kill zone reaches above the skull.
         hit2D = Physics2D.CircleCast(transform.position, 8, Vector2.up, 8, playermask);

@@ -61,7 +61,7 @@ public class WidowMine : Actor
             return;
         alreadyExplode = true;
 
-        GameObject go = PoolManager.Instance.GetExplosionWidow(transform.position);
+        PoolManager.Instance.GetExplosionWidow(transform.position);
 
         hit2D = Physics2D.CircleCast(transform.position, 8, Vector2.up, 8, playermask);
 
