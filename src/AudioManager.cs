@@ -17,7 +17,7 @@ public class AudioManager : MonoBehaviour {
 	public AudioClip[] sfxClipCollection;
 	public AudioClip[] themesClipCollection;
 
-	private AudioSource tempo;
+	private AudioSource loopSource;
 
 	void Awake(){
 		Instance = this;
@@ -56,25 +56,25 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the latest looping effect is kept in tempo. Starting a second loop replaces the
+	/// Only the latest looping effect is kept in loopSource. Starting a second loop replaces the
 	/// reference, so StopSFXLoop reaches only the newest one.
 	/// </summary>
 	public void PlaySFXWithLoop(int idclip){
 
 		GameObject go = PoolManager.Instance.GetSFX();
-		tempo = go.GetComponent<AudioSource> ();
+		loopSource = go.GetComponent<AudioSource> ();
 		
-		tempo.clip = sfxClipCollection[idclip];
-		tempo.loop = true;
-		tempo.Play();
+		loopSource.clip = sfxClipCollection[idclip];
+		loopSource.loop = true;
+		loopSource.Play();
 	}
 
 	public void StopSFXLoop()
 	{
-		if(tempo != null)
+		if(loopSource != null)
 		{
-			tempo.loop = false;
-			tempo.Stop();
+			loopSource.loop = false;
+			loopSource.Stop();
 		}
 	}
 

@@ -13,7 +13,7 @@ public class HSVBlink : MonoBehaviour
 
     public HSVColor hsvColor;
 
-    int tempoMaskAmmount = 0;
+    int blinkColorIndex = 0;
 
     BlinkDelegate _callback;
 
@@ -87,15 +87,15 @@ public class HSVBlink : MonoBehaviour
 
                     // The colours alternate each time _blink_time passes; with 1 second and 0.05
                     // that is about 20 swaps.
-                    if (tempoMaskAmmount == 1)
+                    if (blinkColorIndex == 1)
                     {
-                        tempoMaskAmmount = 0;
+                        blinkColorIndex = 0;
                         hsvColor.SetColor(Blink_Color_1);
 
                     }
                     else
                     {
-                        tempoMaskAmmount = 1;
+                        blinkColorIndex = 1;
                         hsvColor.SetColor(Blink_Color_2);
                         
                     }

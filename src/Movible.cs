@@ -12,7 +12,7 @@ public class Movible : Actor
     private bool returnStartPoint;
     public int directionMovement;
     bool canMove;
-    float numro;
+    float snappedOffset;
     float speed = 0.4f;
     public float numPixels = 20;
     int factor = 1;
@@ -66,20 +66,20 @@ public class Movible : Actor
 
 
         // NoEasing returns its input, so this lerp is just newP times numPixels.
-        float newX = Mathf.Lerp(NoEasing(newP), newP, 0.4f) * numPixels;
+        float offset = Mathf.Lerp(NoEasing(newP), newP, 0.4f) * numPixels;
 
 
         // The ceiling snaps the offset to whole units. For 20 units, the turn happens at 19 going
         // out and at 1 coming back.
-        numro = Mathf.Ceil(newX);
+        snappedOffset = Mathf.Ceil(offset);
         // Percent is reset at each turn, so every leg starts from the end it reached.
-        if (numro >= numPixels-1 && !returnStartPoint)
+        if (snappedOffset >= numPixels-1 && !returnStartPoint)
         {
             returnStartPoint = true;
             percent = 0;
         }
         else
-        if (numro <= 1 && returnStartPoint)
+        if (snappedOffset <= 1 && returnStartPoint)
         {
 
             returnStartPoint = false;
@@ -87,12 +87,12 @@ public class Movible : Actor
         }
         if (directionMovement == 1)
         {
-            transform.position = new Vector2(initX + numro, transform.position.y);
+            transform.position = new Vector2(initX + snappedOffset, transform.position.y);
         }
         else if (directionMovement == 0)
         {
             // factor sets the sign of vertical movement only, so -1 moves down.
-            transform.position = new Vector2(transform.position.x, initY + numro * factor);
+            transform.position = new Vector2(transform.position.x, initY + snappedOffset * factor);
         }
     }
 
