@@ -39,7 +39,6 @@ public class RaycastingBox : MonoBehaviour
 
         Vector2 oLeft = new Vector2(GetLeft() + 2f, GetCenterY()) + Vector2.down * rayDistance;
         Vector2 oRight = new Vector2(GetRight() - 2f, GetCenterY()) + Vector2.down * rayDistance;
-        Vector2 oCenter = new Vector2(GetCenterX(), GetCenterY()) + Vector2.down * rayDistance;
 
         rh_bottomLeft = Physics2D.Raycast(fOriginLeft, Vector2.down, rayDistance, groundMask);
         rh_bottomRight = Physics2D.Raycast(fOriginRight, Vector2.down, rayDistance, groundMask);
@@ -50,9 +49,6 @@ public class RaycastingBox : MonoBehaviour
 
         if (rh_bottomRight)
             oRight = rh_bottomRight.point;
-
-        if (rh_bottomCenter)
-            oCenter = rh_bottomCenter.point;
 
         // The centre ray does not count toward the floor height; it is used only for the platform
         // check.
